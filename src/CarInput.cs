@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameDataEditor;
 using DG.Tweening;
 
 [RequireComponent(typeof(VehicleController))]
@@ -433,7 +434,7 @@ public class CarInput : MonoBehaviour {
 		}
 	}
 	public void StartDrifting(){
-		
+		car.StartDrifting();
 	}
 	public void StopDrifting(){
 		car.StopDrifting();

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using GameDataEditor;
 using LitJson;
 
 public class Main : MonoBehaviour {

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Player: does the host's part. It registers the scene and asset builders, loads the first
+/// scene, runs the frame loop and reads commands from standard input.
+/// </summary>
+public static class Player
+{
+    /// <summary>Registers every scene and asset, then loads LanguageChoose.</summary>
+    public static void Start()
+    {
+        Host.Reset();
+        MenuScenes.Register();
+        RaceScenes.Register();
+        Host.LoadScene("LanguageChoose");
+    }
+
+    public static void Main()
+    {
+        Start();
+        string line;
+        while ((line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try { Console.WriteLine(Command(line)); }
+            catch (Exception e) { Console.WriteLine("error: " + (e.InnerException ?? e).Message); }
+        }
+    }
+
+    /// <summary>Runs one command line and returns what it prints.</summary>
+    public static string Command(string line)
+    {
+        string[] w = line.Split(new[] { ' ' }, 2);
+        string arg = w.Length > 1 ? w[1].Trim() : "";
+        switch (w[0])
+        {
+            case "wait": Host.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return "ok";
+            case "click": return Click(arg) ? "ok" : "no such object: " + arg;
+            case "press": Host.KeyDown(Key(arg)); Host.Frame(); return "ok";
+            case "release": Host.KeyUp(Key(arg)); Host.Frame(); return "ok";
+            case "hit": return Touch(arg, true);
+            case "leave": return Touch(arg, false);
+            case "air": Host.SetGrounded(CarObject(), false); Host.Frame(); return "ok";
+            case "land": Host.SetGrounded(CarObject(), true); Host.Frame(); return "ok";
+            case "roll": Roll(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return "ok";
+            case "show": return Show();
+            case "inspect": return Inspect(arg);
+        }
+        return "unknown command: " + w[0];
+    }
+
+    static bool Click(string arg)
+    {
+        string[] p = arg.Split(' ');
+        int n = p.Length > 1 && int.TryParse(p[p.Length - 1], out n) ? n : 0;
+        string name = p.Length > 1 && int.TryParse(p[p.Length - 1], out _) ? string.Join(" ", p.Take(p.Length - 1)) : arg;
+        if (!Host.Click(name, n)) return false;
+        Host.Frame();
+        return true;
+    }
+
+    static KeyCode Key(string name)
+    {
+        if (name.Length == 1 && char.IsDigit(name[0])) return (KeyCode)Enum.Parse(typeof(KeyCode), "Alpha" + name);
+        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+    }
+
+    /// <summary>The car of the running race: InGame's car.</summary>
+    static GameObject CarObject()
+    {
+        if (InGame.single == null || !InGame.single.car) throw new InvalidOperationException("no race is running");
+        return InGame.single.car.gameObject;
+    }
+
+    /// <summary>The car's body touches or leaves the named object: trigger or collision, both sides told.</summary>
+    static string Touch(string name, bool enter)
+    {
+        GameObject target = Host.Find(name);
+        if (target == null) return "no such object: " + name;
+        GameObject car = CarObject();
+        Transform body = car.transform.Find("Body");
+        GameObject carSide = body != null ? body.gameObject : car;
+        Collider c = target.GetComponent<Collider>();
+        if (c == null || c.isTrigger) Host.Trigger(carSide, target, enter);
+        else if (enter) Host.Collide(carSide, target);
+        Host.Frame();
+        return "ok";
+    }
+
+    /// <summary>A side ramp tips the car onto two wheels: what the physics would do.</summary>
+    static void Roll(float degrees)
+    {
+        Transform t = CarObject().transform;
+        Vector3 e = t.eulerAngles;
+        t.eulerAngles = new Vector3(e.x, e.y, degrees);
+        Host.Frame();
+    }
+
+    static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+
+    static string Show()
+    {
+        var sb = new System.Text.StringBuilder("scene: " + Application.loadedLevelName);
+        foreach (GameObject root in Host.SceneRoots())
+            foreach (Text t in root.GetComponentsInChildren<Text>())
+                if (t.gameObject.activeInHierarchy && t.enabled)
+                    sb.Append("\n" + Path(t.transform) + ": " + t.text.Replace("\n", " "));
+        return sb.ToString();
+    }
+
+    static string Inspect(string name)
+    {
+        GameObject go = Host.Find(name);
+        if (go == null) return "no such object: " + name;
+        var sb = new System.Text.StringBuilder(Path(go.transform) + (go.activeSelf ? "" : " (inactive)"));
+        foreach (Component c in go.GetComponents<Component>())
+        {
+            sb.Append("\n[" + c.GetType().Name + "]");
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+                if (Simple(f.FieldType)) sb.Append(" " + f.Name + "=" + f.GetValue(c));
+            foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                if (Simple(p.PropertyType) && p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly != typeof(object).Assembly)
+                {
+                    try { sb.Append(" " + p.Name + "=" + p.GetValue(c)); } catch { }
+                }
+        }
+        return sb.ToString();
+    }
+
+    static bool Simple(Type t)
+    {
+        return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(Vector3) || t == typeof(Vector2) || t == typeof(Color);
+    }
+}
