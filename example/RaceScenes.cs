@@ -330,12 +330,11 @@ public static class RaceScenes
         g.gameObject.SetActive(false);
         g.carParent = T("CarParent", over);
         g.Scoreboard = I("Scoreboard", root);
-        g.other = I("Other", root);
         g.medal = I("Medal", root);
         g.breakImage = S("UI/scoreboard_break");
         g.otherImage = S("UI/icon_break");
         g.medalsImage = new[] { S("UI/medal0"), S("UI/medal1"), S("UI/medal2"), S("UI/medal3") };
-        string[] rows = { "t_Time", "t_Star", "t_Stunt" };
+        string[] rows = { "t_Time", "t_Star" };
         g.list = new GameObject[3];
         g.yess = new Transform[3];
         g.selfTextList = new Text[3];
@@ -343,7 +342,8 @@ public static class RaceScenes
         for (int i = 0; i < 3; i++)
         {
             Transform row = T("Row" + i, root);
-            L("Label", row, rows[i]);
+            // The third row's icon is GameOver.other (stunts, or the break icon in a destroying mode).
+            if (i < 2) L("Label", row, rows[i]); else g.other = I("Icon", row);
             g.selfTextList[i] = L("Self", row);
             g.targetTextList[i] = L("Target", row);
             g.list[i] = I("Reached", row).gameObject;

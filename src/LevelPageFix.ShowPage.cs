@@ -11,23 +11,13 @@ public partial class LevelPageFix
     void ShowPage(bool right)
     {
         int oldpage = right ? nowpage - 1 : nowpage + 1;
-        if (nowpage < 0 || nowpage * 4 + 3 >= levelList.Count)
-        {
-            // No such page: stay where we were.
-            nowpage = oldpage;
-            return;
-        }
         float side = right ? 1200f : -1200f;
         for (int i = 0; i < 4; i++)
         {
             float x = -450 + i * 300;
-            int old = oldpage * 4 + i;
-            if (old >= 0 && old < levelList.Count)
-            {
-                RectTransform card = levelList[old];
-                card.DOKill();
-                card.DOAnchorPos(new Vector2(x - side, 0), 0.5f).SetEase(Ease.OutSine).OnComplete(() => MoveComplete(card.gameObject));
-            }
+            RectTransform card = levelList[oldpage * 4 + i];
+            card.DOKill();
+            card.DOAnchorPos(new Vector2(x - side, 0), 0.5f).SetEase(Ease.OutSine).OnComplete(() => MoveComplete(card.gameObject));
             RectTransform next = levelList[nowpage * 4 + i];
             next.DOKill();
             next.gameObject.SetActive(true);

@@ -10,7 +10,6 @@ public partial class PauseSetCtrl
     /// </summary>
     public void Move()
     {
-        index = Mathf.Clamp(index, 0, list.Length - 1);
         page.DOLocalMove(new Vector3(-index * distance, page.localPosition.y, page.localPosition.z), 0.3f).SetUpdate(true);
         left.SetActive(index > 0);
         right.SetActive(index < list.Length - 1);

@@ -96,6 +96,7 @@ namespace UnityEngine
             return Div(Quaternion.Inverse(lr) * (v - lp), ls);
         }
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
+        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public Vector3 TransformVector(Vector3 v)
         {
             Vector3 r = lr * Vector3.Scale(ls, v);

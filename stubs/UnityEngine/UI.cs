@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the UI (Graphic, Image, RawImage, Text, Selectable, Button, Toggle,
+// Stand-in for the Unity engine: the UI (Graphic, Image, Text, Selectable, Button, Toggle,
 // the vertex effects) and the pointer events Host.Click raises. Nothing is drawn; a Graphic builds a
 // plain quad that its vertex effects modify.
 using System;

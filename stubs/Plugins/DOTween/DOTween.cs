@@ -71,7 +71,9 @@ namespace DG.Tweening
         void Finish()
         {
             active = false;
-            onComplete?.Invoke();
+            // As the plug-in's safe mode does, a failing callback is logged and the other tweens go on.
+            try { onComplete?.Invoke(); }
+            catch (Exception e) { Debug.LogError("DOTween OnComplete: " + e); }
         }
 
         internal abstract void Startup();
@@ -119,7 +121,8 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>Plays appended tweens one after another; nested tweens are driven only by it.</summary>
+    /// <summary>Plays appended tweens one after another, once (no caller loops a sequence);
+    /// nested tweens are driven only by it.</summary>
     public class Sequence : Tween
     {
         readonly List<Tween> items = new List<Tween>();
