@@ -75,6 +75,7 @@ public static class MenuScenes
         Transform root = c.transform;
         c.lookTarget = T("Main Camera", root);
         c.lookTarget.gameObject.AddComponent<Camera>();
+        c.lookTarget.localPosition = new Vector3(0, 1, -10);
         c.title = T("Title", root);
         c.titlemodel = T("TitleModel", c.title);
         LookTarget light = Build.Add<LookTarget>("Spotlight", root);

@@ -1,4 +1,5 @@
 using System.Linq;
+using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,6 +19,7 @@ public abstract class Game
         LanguageCtrl.nowLanguage = "En";
         ChangeScene.lastSceneName = string.Empty;
         AudioController.StopAll();
+        Unibiller.paidForTest = false;
         Player.Start();
     }
 
@@ -58,6 +60,14 @@ public abstract class Game
         ToLevelSelect();
         Go("Join");
         return Get<Garage>("Garage");
+    }
+
+    /// <summary>A data record as the game loads it.</summary>
+    protected static T Data<T>(string key) where T : class, IGDEData, new()
+    {
+        T data;
+        Assert.True(Main.GetGameDate().TryGetCustom(key, out data), "no record " + key);
+        return data;
     }
 
     protected static void NoErrors() => Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors.Take(5)));

@@ -1,3 +1,4 @@
+using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -72,9 +73,110 @@ public class MenuJobTests : Game
         Go("Right", 1);
         Assert.Equal("2/4", TextOf("PageText"));
         Assert.Equal("car2", Main.nowCar);
-        Assert.Equal("500", TextOf("Price"));
+        Assert.Equal("60", TextOf("Price"));
         Assert.Null(Host.Find("StartGame"));
         Assert.Equal(Color.black, g.nowCar.GetComponent<CarInput>().bodyMaterial.GetColor("_Color"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Job05_GaragePartsPreviewEquipAndStayOnTheCar()
+    {
+        Data<GDECarPartsData>("tyre2").isunlock = true;
+        Garage g = ToGarage();
+        Go("Tab3", 1);
+        Assert.Same(g.updatePanel.tyre.gameObject, g.updatePanel.panels[3]);
+        Assert.True(g.updatePanel.tyre.gameObject.activeSelf);
+        Go("OnItemChoose", 1);
+        Assert.Equal("tyre1", g.updatePanel.tyre.nowChooseItem.data.Key);
+        Go("OnItemChoose 1", 1);
+        Assert.Equal(new Vector2(50 / 100f * 190, 20), g.speed.bar2.sizeDelta);
+        Go("OnItemEquip", 1);
+        Assert.Equal("tyre2", g.carDatas[0].nowTyre.Key);
+        Assert.Equal("tyre2", g.updatePanel.tyre.nowEquipedItem.data.Key);
+        Go("Back");
+        Host.Run(2);
+        Go("Join");
+        g = Get<Garage>("Garage");
+        Assert.Equal("tyre2", g.carDatas[0].nowTyre.Key);
+        Assert.Equal("tyre2", g.updatePanel.tyre.nowEquipedItem.data.Key);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Job06_BuyingAPartAndACarTakesCoinsAndStays()
+    {
+        Garage g = ToGarage();
+        Main.ChangeCoin(100);
+        Go("Tab3", 1);
+        Go("OnItemBuy", 1);
+        Assert.Equal("Buy this part for 30 coins?", TextOf("Info"));
+        Go("OnYes", 1);
+        Assert.Null(Host.Find("Dialog(Clone)"));
+        Assert.Equal(70, Main.coins);
+        Assert.Equal(70, PlayerPrefs.GetInt("Coin"));
+        Assert.Equal("tyre2", g.carDatas[0].nowTyre.Key);
+        Go("Right", 1);
+        Go("OnBuyCar", 1);
+        Go("OnYes", 1);
+        Assert.Equal(10, Main.coins);
+        Assert.NotNull(Host.Find("StartGame"));
+        Go("Back");
+        Host.Run(2);
+        Go("Join");
+        Assert.Equal("2/4", TextOf("PageText"));
+        Assert.True(Get<Garage>("Garage").carDatas[1].isunlock);
+        Assert.NotNull(Host.Find("StartGame"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void Job07_ModeShowsTheLevelsModeAndLoadingStartsTheRace()
+    {
+        ToGarage();
+        Go("StartGame");
+        Assert.Equal("Mode", Application.loadedLevelName);
+        Assert.NotNull(Host.Find("StuntsMode"));
+        Assert.Null(Host.Find("DestroyingMode"));
+        Go("Back");
+        Assert.Equal("Grage", Application.loadedLevelName);
+        Go("StartGame");
+        Go("StartGame");
+        Assert.Equal("Game", Application.loadedLevelName);
+        Assert.Equal("car1", InGame.single.car.carName);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Job15_ShopShowsPacksAnswersUnpaidAndGoesBack()
+    {
+        ToLevelSelect();
+        Go("Shop");
+        Assert.Equal("Shop", Application.loadedLevelName);
+        Assert.Equal("$0.99", TextOf("Price"));
+        Assert.Equal("2000", TextOf("Coins"));
+        Go("Buy1", 0.5f);
+        Assert.Equal(0, Main.coins);
+        Go("Back");
+        Assert.Equal("LevelSelect", Application.loadedLevelName);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Job16_CoinsAreSavedOnEachChangeAndShownInTheCoinBar()
+    {
+        ToLevelSelect();
+        Main.ChangeCoin(250);
+        Assert.Equal(250, PlayerPrefs.GetInt("Coin"));
+        Host.Frame();
+        Assert.Equal("250", TextOf("Coins"));
+        Data<GDELevelDataData>("level1").nowMedal = 3;
+        Data<GDELevelDataData>("level2").nowMedal = 1;
+        Go("Join");
+        Assert.Equal("x1", TextOf("Medal1st"));
+        Assert.Equal("x1", TextOf("Medal2st"));
+        Assert.Equal("x2", TextOf("Medal3st"));
+        Assert.Equal("250", TextOf("Coins"));
         NoErrors();
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unibill plug-in (in-app billing): no store and no payment exist here, so every
-// purchase the game starts is answered unpaid through onPurchaseFailed. Only a test may complete a
-// purchase, by calling Unibiller.CompletePurchaseForTest, which the game never calls.
+// purchase the game starts is answered unpaid through onPurchaseFailed. Only a test may have a
+// purchase completed, by setting Unibiller.paidForTest, which the game never sets.
 using System;
 
 public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
@@ -32,11 +32,15 @@ public static class Unibiller
     public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
     public static event Action<PurchasableItem> onPurchaseDeferred;
 
-    /// <summary>Answers at once: unpaid, so the purchase fails.</summary>
-    public static void initiatePurchase(string purchasableId, string developerPayload = "") =>
-        onPurchaseFailed?.Invoke(new PurchaseFailedEvent(new PurchasableItem(purchasableId), "No payment can be taken here."));
+    /// <summary>For tests only: while set, a purchase completes as a paid store would answer.</summary>
+    public static bool paidForTest;
 
-    /// <summary>For tests only: completes a purchase of that id as a paid store would.</summary>
-    public static void CompletePurchaseForTest(string purchasableId) =>
-        onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(new PurchasableItem(purchasableId)));
+    /// <summary>Answers at once: unpaid, so the purchase fails (completes only while a test set paidForTest).</summary>
+    public static void initiatePurchase(string purchasableId, string developerPayload = "")
+    {
+        if (paidForTest)
+            onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(new PurchasableItem(purchasableId)));
+        else
+            onPurchaseFailed?.Invoke(new PurchaseFailedEvent(new PurchasableItem(purchasableId), "No payment can be taken here."));
+    }
 }
