@@ -55,12 +55,20 @@ public static class Player
         return "unknown command: " + w[0];
     }
 
-    static bool Click(string arg)
+    /// <summary>"NAME [N]": the N-th active object of that name (names may hold spaces).</summary>
+    static GameObject Named(string arg)
     {
         string[] p = arg.Split(' ');
-        int n = p.Length > 1 && int.TryParse(p[p.Length - 1], out n) ? n : 0;
-        string name = p.Length > 1 && int.TryParse(p[p.Length - 1], out _) ? string.Join(" ", p.Take(p.Length - 1)) : arg;
-        if (!Host.Click(name, n)) return false;
+        int n;
+        if (p.Length > 1 && int.TryParse(p[p.Length - 1], out n)) return Host.Find(string.Join(" ", p.Take(p.Length - 1)), n);
+        return Host.Find(arg);
+    }
+
+    static bool Click(string arg)
+    {
+        GameObject go = Named(arg);
+        if (go == null) return false;
+        Host.Click(go);
         Host.Frame();
         return true;
     }
@@ -81,7 +89,7 @@ public static class Player
     /// <summary>The car's body touches or leaves the named object: trigger or collision, both sides told.</summary>
     static string Touch(string name, bool enter)
     {
-        GameObject target = Host.Find(name);
+        GameObject target = Named(name);
         if (target == null) return "no such object: " + name;
         GameObject car = CarObject();
         Transform body = car.transform.Find("Body");
@@ -112,14 +120,22 @@ public static class Player
         var sb = new System.Text.StringBuilder("scene: " + Application.loadedLevelName);
         foreach (GameObject root in Host.SceneRoots())
             foreach (Text t in root.GetComponentsInChildren<Text>())
-                if (t.gameObject.activeInHierarchy && t.enabled)
+                if (t.gameObject.activeInHierarchy && t.enabled && Shown(t.transform))
                     sb.Append("\n" + Path(t.transform) + ": " + t.text.Replace("\n", " "));
         return sb.ToString();
     }
 
+    /// <summary>False under a parent scaled to zero, the way dialogs and tweens hide buttons.</summary>
+    static bool Shown(Transform t)
+    {
+        for (; t != null; t = t.parent)
+            if (t.localScale.x == 0 || t.localScale.y == 0) return false;
+        return true;
+    }
+
     static string Inspect(string name)
     {
-        GameObject go = Host.Find(name);
+        GameObject go = Named(name);
         if (go == null) return "no such object: " + name;
         var sb = new System.Text.StringBuilder(Path(go.transform) + (go.activeSelf ? "" : " (inactive)"));
         foreach (Component c in go.GetComponents<Component>())
