@@ -122,7 +122,7 @@ public class StuntCtrl : MonoBehaviour
         if (isStunting)
         {
             clearData = true;
-            if (!isRelaseGround && completeTime < needcompleteTime)
+            if (isRelaseGround && completeTime < needcompleteTime)
             {
                 return true;
             }
