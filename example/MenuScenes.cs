@@ -35,7 +35,7 @@ public static class MenuScenes
     static Button B(string name, Transform p, Component target, string key = null, object arg = null, string method = null)
     {
         Button b = Build.Button(name, p, target, method, arg);
-        b.gameObject.AddComponent<ButtonSound>();
+        b.gameObject.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
         if (key != null) L("Label", b.transform, key);
         return b;
     }
@@ -55,7 +55,7 @@ public static class MenuScenes
         Toggle t = Build.Add<Toggle>(name, p);
         t.onValueChanged.AddPersistentListener(target, method);
         t.gameObject.AddComponent<ToggleEx>().off = I("Off", t.transform);
-        t.gameObject.AddComponent<ButtonSound>();
+        t.gameObject.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
         L("Label", t.transform, key);
         return t;
     }
@@ -89,7 +89,7 @@ public static class MenuScenes
         ButtonColorToChild play = Build.Add<ButtonColorToChild>("Play", show);
         play.targetGraphic = play.gameObject.AddComponent<Image>();
         play.onClick.AddPersistentListener(c, "Play");
-        play.gameObject.AddComponent<ButtonSound>();
+        play.gameObject.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
         Build.Add<MeshRenderer>("PlayModel", play.transform);
         L("Label", play.transform, "t_Play");
         B("Setting", show, c, "t_Setting");

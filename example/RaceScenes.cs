@@ -46,7 +46,7 @@ public static class RaceScenes
     static Button B(string name, Transform p, Component target, string key = null)
     {
         Button b = Build.Button(name, p, target);
-        b.gameObject.AddComponent<ButtonSound>();
+        b.gameObject.AddComponent<ButtonSound>().click = new AudioClip { name = "click" };
         if (key != null) L("Label", b.transform, key);
         return b;
     }
@@ -67,11 +67,12 @@ public static class RaceScenes
         return ps.gameObject;
     }
 
-    // WFX effect spawned by WFX_Demo: random direction, deleted after a second, a mesh billboard and a flickering light.
+    // WFX effect spawned by WFX_Demo: deleted after a second, debris in a random direction (a child, as
+    // WFX_Demo_Wall turns the root to the wall), a mesh billboard and a flickering light.
     static Object Explosion()
     {
         GameObject e = Effect("Explosion", 1);
-        e.AddComponent<WFX_Demo_RandomDir>();
+        Build.Add<ParticleSystem>("Debris", e.transform).gameObject.AddComponent<WFX_Demo_RandomDir>();
         WFX_ParticleMeshBillboard b = Build.Add<WFX_ParticleMeshBillboard>("Billboard", e.transform);
         b.GetComponent<ParticleSystemRenderer>().mesh = new Mesh { name = "Quad", vertices = new[] { new Vector3(-1, -1, 0), new Vector3(1, -1, 0), new Vector3(1, 1, 0), new Vector3(-1, 1, 0) } };
         Build.Add<WFX_LightFlicker>("Light", e.transform);

@@ -38,6 +38,7 @@ public class Tilt : MonoBehaviour
 
     public void StopTilt()
     {
+        Tilting = false;
         InGame.single.GetCarInput().transform.parent = null;
         transform.parent = InGame.single.GetCarInput().transform;
         InGame.single.GetCarInput().SetNoKinematic();
