@@ -103,8 +103,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => values[key] = value;
         public static void SetFloat(string key, float value) => values[key] = value;
         public static void SetString(string key, string value) => values[key] = value ?? "";
-        public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
         public static void Save() { }
     }
@@ -136,11 +134,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         public static string LayerToName(int layer) => Engine.layers.TryGetValue(layer, out string n) ? n : "";
-        public static int NameToLayer(string layerName)
-        {
-            foreach (var kv in Engine.layers) if (kv.Value == layerName) return kv.Key;
-            return -1;
-        }
     }
 }
 

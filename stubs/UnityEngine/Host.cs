@@ -79,8 +79,6 @@ namespace UnityEngine
 
         public static void KeyDown(KeyCode key) { Input.held.Add(key); Input.nextDown.Add(key); }
         public static void KeyUp(KeyCode key) { Input.held.Remove(key); Input.nextUp.Add(key); }
-        public static void SetMousePosition(Vector3 position) => Input.mousePosition = position;
-        public static void SetAcceleration(Vector3 acceleration) => Input.acceleration = acceleration;
 
         static Collider ColliderOf(GameObject go) => go.GetComponent<Collider>() ?? go.GetComponentInChildren<Collider>(true);
         // The object itself and the object of the Rigidbody its collider belongs to, as Unity tells both.

@@ -11,7 +11,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get => m_Name; set => m_Name = value; }
-        public int GetInstanceID() => RuntimeHelpers.GetHashCode(this);
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
         static bool Dead(Object o) => (object)o == null || o.destroyed;

@@ -17,12 +17,8 @@ namespace UnityEngine
         public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f;
         public bool isKinematic, useGravity = true;
         public RigidbodyConstraints constraints;
-        bool sleeping;
-        public void AddForce(Vector3 force) => sleeping = false;
-        public void AddTorque(Vector3 torque) => sleeping = false;
-        public void Sleep() => sleeping = true;
-        public void WakeUp() => sleeping = false;
-        public bool IsSleeping() => sleeping;
+        public void AddTorque(Vector3 torque) { }
+        public void Sleep() { }
     }
 
     public struct RaycastHit
@@ -36,7 +32,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true, isTrigger;
-        public Rigidbody attachedRigidbody => go.GetComponentInParent<Rigidbody>();
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = default(RaycastHit);
@@ -97,7 +92,6 @@ namespace UnityEngine
     {
         public Vector3 center;
         public float radius = 0.5f, suspensionDistance = 0.3f, mass = 20f, motorTorque, brakeTorque, steerAngle, rpm;
-        public WheelFrictionCurve forwardFriction = new WheelFrictionCurve { extremumSlip = 0.4f, extremumValue = 1f, asymptoteSlip = 0.8f, asymptoteValue = 0.5f, stiffness = 1f };
         public WheelFrictionCurve sidewaysFriction = new WheelFrictionCurve { extremumSlip = 0.2f, extremumValue = 1f, asymptoteSlip = 0.5f, asymptoteValue = 0.75f, stiffness = 1f };
         public bool isGrounded { get; internal set; } = true;
         public bool GetGroundHit(out WheelHit hit) { hit = default(WheelHit); return false; }
@@ -116,7 +110,6 @@ namespace UnityEngine
         public ContactPoint[] contacts { get; internal set; }
         public GameObject gameObject => other;
         public Transform transform => other.transform;
-        public Rigidbody rigidbody => other.GetComponentInParent<Rigidbody>();
     }
 
     public static class Physics

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
 
-        public static void InitState(int seed) => rng = new System.Random(seed);
 
         // Float range: both ends inclusive.
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);

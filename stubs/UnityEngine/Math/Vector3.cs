@@ -57,8 +57,6 @@ namespace UnityEngine
             return d < 1e-15f ? 0f : Mathf.Acos(Mathf.Clamp(Dot(from, to) / d, -1f, 1f)) * Mathf.Rad2Deg;
         }
 
-        public static Vector3 ClampMagnitude(Vector3 v, float max)
-            => v.sqrMagnitude > max * max ? v.normalized * max : v;
 
         public static Vector3 Project(Vector3 v, Vector3 normal)
         {
