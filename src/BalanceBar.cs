@@ -41,7 +41,7 @@ public class BalanceBar : MonoBehaviour
     {
         if (!isTilting || isover)
             return;
-        float steer = InGame.single ? InGame.single.GetCarInput().value : Input.GetAxis("Horizontal");
+        float steer = InGame.single.GetCarInput().value;
         float side = nowValue < 0 ? -1 : 1;
         nowValue += (side * hard * driftSpeed * (0.3f + Mathf.Abs(nowValue)) + steer * pushSpeed) * Time.deltaTime;
         if (Mathf.Abs(nowValue) >= 1)

@@ -84,8 +84,7 @@ public partial class GameOver
     /// </summary>
     public void ShowMedal()
     {
-        if (nowMedal < medalsImage.Length)
-            medal.sprite = medalsImage[nowMedal];
+        medal.sprite = medalsImage[nowMedal];
         medal.enabled = true;
         medal.transform.localScale = Vector3.one * 2;
         medal.transform.DOScale(1f, 0.3f);
