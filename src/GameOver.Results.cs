@@ -2,8 +2,9 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// The results sequence (about 3.5 s on scaled time): the player's values count up while "ScoreLoop"
-/// plays, each met target gets its mark and tick, then score and coins, then Over shows the medal.
+/// The results sequence (about 3.5 s on scaled time): the rewards are kept at once, then the player's
+/// values count up while "ScoreLoop" plays, each met target gets its mark and tick, then score and
+/// coins, then Over shows the medal.
 /// </summary>
 public partial class GameOver
 {
@@ -13,6 +14,11 @@ public partial class GameOver
     int finalScore;
     int finalCoin;
 
+    /// <summary>
+    /// Keeps the rewards before anything shows them, since a results button may leave at once: the
+    /// coins, the level's best medal and score, then counts the medals again and unlocks every locked
+    /// level whose medal requirement is reached.
+    /// </summary>
     public void StartGameOver(float time, float needTime, int star, int needStar, int other, int needOther, int score, int coin, bool isStunt)
     {
         gameObject.SetActive(true);
@@ -27,6 +33,28 @@ public partial class GameOver
         nowMedal = (met[0] ? 1 : 0) + (met[1] ? 1 : 0) + (met[2] ? 1 : 0);
         finalScore = score;
         finalCoin = coin;
+        Main main = Main.Sington();
+        main.ChangeCoin(finalCoin);
+        if (main.level != null)
+        {
+            if (nowMedal > main.level.nowMedal)
+                main.level.nowMedal = nowMedal;
+            if (finalScore > main.level.score)
+                main.level.score = finalScore;
+            main.LoadMedal();
+            var keys = new System.Collections.Generic.List<string>();
+            GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelData", out keys);
+            foreach (string key in keys)
+            {
+                GameDataEditor.GDELevelDataData next;
+                GameDataEditor.DictionaryExtensions.TryGetCustom(main.GetGameDate(), key, out next);
+                if (next.isUnlock)
+                    continue;
+                int have = next.needMedal == "金" ? main.medal1st : next.needMedal == "银" ? main.medal2st : main.medal3st;
+                if (have >= next.medalCount)
+                    next.isUnlock = true;
+            }
+        }
         for (int i = 0; i < 3; i++)
         {
             list[i].SetActive(false);
@@ -74,13 +102,11 @@ public partial class GameOver
         }
         score.text = "" + finalScore;
         coin.text = "" + finalCoin;
-        Main.Sington().ChangeCoin(finalCoin);
         Invoke("Over", 0.5f);
     }
 
     /// <summary>
-    /// Shows the medal (targets met, 3 = gold), keeps the level's best medal and score, counts the
-    /// medals again and unlocks the next level when its medal requirement is reached.
+    /// Shows the medal: the targets met, 3 = gold.
     /// </summary>
     public void ShowMedal()
     {
@@ -88,20 +114,5 @@ public partial class GameOver
         medal.enabled = true;
         medal.transform.localScale = Vector3.one * 2;
         medal.transform.DOScale(1f, 0.3f);
-        Main main = Main.Sington();
-        if (main.level == null)
-            return;
-        if (nowMedal > main.level.nowMedal)
-            main.level.nowMedal = nowMedal;
-        if (finalScore > main.level.score)
-            main.level.score = finalScore;
-        main.LoadMedal();
-        GameDataEditor.GDELevelDataData next;
-        GameDataEditor.DictionaryExtensions.TryGetCustom(main.GetGameDate(), "level" + (main.nowLevel + 1), out next);
-        if (next == null || next.isUnlock)
-            return;
-        int have = next.needMedal == "金" ? main.medal1st : next.needMedal == "银" ? main.medal2st : main.medal3st;
-        if (have >= next.medalCount)
-            next.isUnlock = true;
     }
 }

@@ -265,22 +265,26 @@ public class RuleTests : Game
     }
 
     [Fact]
-    public void GameOver_KeepsTheBestMedalAndScore_AndUnlocksByTheNextLevelsMedalCount()
+    public void GameOver_KeepsTheRewardsAsTheResultsAppear_AndOpensEveryLevelWhoseRequirementIsMet()
     {
-        Level(1).nowMedal = 2;                      // one silver medal; level 4 needs two
+        Level(1).nowMedal = 3;                      // two gold medals: levels 4 (2 silver) and 6 (2 gold) are due
+        Level(2).nowMedal = 3;
         Level(3).isUnlock = true;
         ToRace(1);                                  // level 3: destroying, 5 stars wanted
         Assert.Equal(3, Main.nowLevel);
         Finish();                                   // time only: 1 medal
         Assert.Equal(1, Level(3).nowMedal);
-        Assert.False(Level(4).isUnlock);
+        Assert.True(Level(4).isUnlock);
+        Assert.True(Level(6).isUnlock);
+        Assert.False(Level(5).isUnlock);            // 3 silver
         Go("ResetGame");
         for (int i = 1; i <= 5; i++) Do("hit Star" + i);
-        Finish();                                   // time and stars: 2 medals
+        Do("hit FinishDoor", "wait 2.2");           // time and stars: 2 medals; left as the results appear
+        Go("ResetGame");
         Assert.Equal(2, Level(3).nowMedal);
         Assert.Equal(250, Level(3).score);
-        Assert.True(Level(4).isUnlock);
-        Go("ResetGame");
+        Assert.True(Level(5).isUnlock);
+        Assert.False(Level(7).isUnlock);            // 3 gold
         Finish();
         GameOver over = Get<GameOver>("GameOver");
         Assert.Same(over.medalsImage[1], over.medal.sprite);
