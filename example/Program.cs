@@ -10,18 +10,19 @@ using UnityEngine.UI;
 /// </summary>
 public static class Player
 {
-    /// <summary>Registers every scene and asset, then loads LanguageChoose.</summary>
-    public static void Start()
+    /// <summary>Registers every scene and asset, then loads LanguageChoose, as a phone or in the editor.</summary>
+    public static void Start(bool phone = false)
     {
         Host.Reset();
+        Host.SetPhone(phone);
         MenuScenes.Register();
         RaceScenes.Register();
         Host.LoadScene("LanguageChoose");
     }
 
-    public static void Main()
+    public static void Main(string[] args)
     {
-        Start();
+        Start(args.Contains("phone"));
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -40,7 +41,7 @@ public static class Player
         string arg = w.Length > 1 ? w[1].Trim() : "";
         switch (w[0])
         {
-            case "wait": Host.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return "ok";
+            case "wait": Host.Run(Number(arg)); return "ok";
             case "click": return Click(arg) ? "ok" : "no such object: " + arg;
             case "press": Host.KeyDown(Key(arg)); Host.Frame(); return "ok";
             case "release": Host.KeyUp(Key(arg)); Host.Frame(); return "ok";
@@ -48,12 +49,17 @@ public static class Player
             case "leave": return Touch(arg, false);
             case "air": Host.SetGrounded(CarObject(), false); Host.Frame(); return "ok";
             case "land": Host.SetGrounded(CarObject(), true); Host.Frame(); return "ok";
-            case "roll": Roll(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return "ok";
+            case "tilt": Host.Tilt(Number(arg)); Host.Frame(); return "ok";
+            case "speed": Speed(Number(arg)); return "ok";
+            case "drop": CarObject().transform.position += Vector3.down * Number(arg); Host.Frame(); return "ok";
+            case "roll": Roll(Number(arg)); return "ok";
             case "show": return Show();
             case "inspect": return Inspect(arg);
         }
         return "unknown command: " + w[0];
     }
+
+    static float Number(string arg) => float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
 
     /// <summary>"NAME [N]": the N-th active object of that name (names may hold spaces).</summary>
     static GameObject Named(string arg)
@@ -107,6 +113,14 @@ public static class Player
         Transform t = CarObject().transform;
         Vector3 e = t.eulerAngles;
         t.eulerAngles = new Vector3(e.x, e.y, degrees);
+        Host.Frame();
+    }
+
+    /// <summary>The car moves at this speed (m/s) along its forward direction: what the engine's torque would give it.</summary>
+    static void Speed(float metresPerSecond)
+    {
+        Transform t = CarObject().transform;
+        t.GetComponent<Rigidbody>().velocity = t.forward * metresPerSecond;
         Host.Frame();
     }
 

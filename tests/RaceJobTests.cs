@@ -50,7 +50,7 @@ public class RaceJobTests : Game
         Do("press W", "press D");
         Assert.Equal((-1f, 1f), (v.throttle, v.steering));
         Do("release D");
-        Body(g).velocity = g.car.transform.forward * 5;
+        Do("speed 5");
         Host.Run(2);
         Assert.Equal("SPD:18km/h", TextOf("Speed"));
         float nos = g.car.nowNos;
@@ -68,8 +68,7 @@ public class RaceJobTests : Game
         Assert.InRange(g.score, 400, 900);
         Assert.Equal("SCORE:" + g.score, TextOf("Score"));
         Assert.Equal("Car0", g.followCamera.nowIndex);
-        Body(g).velocity = g.car.transform.forward * 20;
-        Do("hit Wall");
+        Do("speed 20", "hit Wall");
         Assert.Equal(5, Body(g).velocity.magnitude, 2);
         NoErrors();
     }
@@ -139,16 +138,14 @@ public class RaceJobTests : Game
         Assert.Equal((1, 2, 0), (g.stars, g.destoryPoint, g.stuntPoint));
         Do("hit GiantTrigger3");
         Assert.Equal((1, 50 + 30 + 30 + 300), (g.stuntPoint, g.score));
-        Body(g).velocity = g.car.transform.forward * 30;
-        Do("hit SpeedLimit");
+        Do("speed 30", "hit SpeedLimit");
         Assert.Equal(20, Body(g).velocity.magnitude, 2);
         Vector3 save = Host.Find("SavePoint1").transform.position;
         Do("hit SavePoint1", "hit OutSide", "leave OutSide", "wait 1.1");
         Assert.True(Near(save, g.car.transform.position));
         Do("hit Water");
         Assert.True(Host.Find("Splash").GetComponent<ParticleSystem>().isPlaying);
-        g.car.transform.position = new Vector3(0, -200, 100);
-        Host.Frame();
+        Do("drop 131");                             // more than 10 below the water
         Assert.True(Near(save, g.car.transform.position));
         Do("hit CameraTrigger");
         Assert.Equal("Car1", g.followCamera.nowIndex);

@@ -329,6 +329,27 @@ public class RuleTests : Game
     }
 
     [Fact]
+    public void PhoneControls_ButtonsEaseTheSteeringAndBack_AndInTiltModeTheTiltOverridesThem()
+    {
+        Player.Start(phone: true);
+        ToRace();
+        VehicleController car = Race.car.GetVehicleController();
+        Do("press D", "click OnThrottleDown", "wait 0.5");
+        Assert.Equal(-1, car.throttle);
+        Assert.Equal(0, car.steering);              // no keyboard on a phone
+        Do("click OnUpDown", "wait 0.1");
+        Assert.InRange(car.steering, 0.1f, 0.5f);   // 3 a second toward the button's target
+        Do("wait 0.4");
+        Assert.Equal(1, car.steering);
+        Do("click OnUpUp", "wait 0.5");
+        Assert.Equal(0, car.steering);
+        Do("click PauseGame", "wait 1", "click Right", "click ContinueGame", "click OnDownDown", "tilt 0.25", "wait 0.5");
+        Assert.Equal(1, Main.ctrlType);
+        Assert.Equal(0.5f, car.steering, 3);
+        NoErrors();
+    }
+
+    [Fact]
     public void Nitro_StaysWithinTheTank_AndAnItemWithoutInfoOnlySounds()
     {
         ToRace();

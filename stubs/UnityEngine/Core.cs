@@ -81,7 +81,8 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static bool isEditor => true;
+        // True: play mode in the editor, keyboard included; the host sets it false for a phone.
+        public static bool isEditor { get; internal set; } = true;
         public static string loadedLevelName { get; internal set; } = "";
 
         public static void LoadLevel(string name) => Engine.RequestLoad(name, null);

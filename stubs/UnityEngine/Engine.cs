@@ -53,6 +53,7 @@ namespace UnityEngine
             layers = DefaultLayers();
             Time.Reset(); Input.Reset(); PlayerPrefs.DeleteAll();
             Application.loadedLevelName = "";
+            Application.isEditor = true;
             GUI.color = Color.white; GUI.depth = 0;
         }
         static void Forget(GameObject g)

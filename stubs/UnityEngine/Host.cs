@@ -125,6 +125,10 @@ namespace UnityEngine
         {
             foreach (WheelCollider w in car.GetComponentsInChildren<WheelCollider>(true)) w.isGrounded = grounded;
         }
+        // Runs as a phone (Application.isEditor false) or as play mode in the editor.
+        public static void SetPhone(bool phone) => Application.isEditor = !phone;
+        // The phone is held tilted: its sensor reports this sideways acceleration (in g).
+        public static void Tilt(float x) => Input.acceleration = new Vector3(x, Input.acceleration.y, Input.acceleration.z);
         public static void SetLayerName(int layer, string name) => Engine.layers[layer] = name;
     }
 }
