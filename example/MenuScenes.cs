@@ -124,8 +124,8 @@ public static class MenuScenes
         b.needMadalinfo = L("NeedMedalInfo", lk);
         b.medals = new[] { S("UI/medal0"), S("UI/medal1"), S("UI/medal2"), S("UI/medal3") };
         f.levelBarCopy = b.gameObject;
-        Tw(B("Left", root, f), "Left");
-        Tw(B("Right", root, f), "Right");
+        Tw(B("Left", root, f), "Left", true);       // hidden until DealUI shows the first page's arrows
+        Tw(B("Right", root, f), "Right", true);
         B("Back", root, f, "t_Back");
         B("Shop", root, s, "t_Shop");
         Coins(root);

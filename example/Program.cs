@@ -42,9 +42,9 @@ public static class Player
         switch (w[0])
         {
             case "wait": Host.Run(Number(arg)); return "ok";
-            case "click": return Click(arg) ? "ok" : "no such object: " + arg;
-            case "press": Host.KeyDown(Key(arg)); Host.Frame(); return "ok";
-            case "release": Host.KeyUp(Key(arg)); Host.Frame(); return "ok";
+            case "click": return Pointer(arg, Host.Click);
+            case "press": if (Key(arg) == null) return Pointer(arg, Host.Press); Host.KeyDown(Key(arg).Value); Host.Frame(); return "ok";
+            case "release": if (Key(arg) == null) return Pointer(arg, Host.Release); Host.KeyUp(Key(arg).Value); Host.Frame(); return "ok";
             case "hit": return Touch(arg, true);
             case "leave": return Touch(arg, false);
             case "air": Host.SetGrounded(CarObject(), false); Host.Frame(); return "ok";
@@ -70,19 +70,23 @@ public static class Player
         return Host.Find(arg);
     }
 
-    static bool Click(string arg)
+    /// <summary>Clicks, presses or releases a UI object; what a zero scale hides cannot be touched.</summary>
+    static string Pointer(string arg, Action<GameObject> touch)
     {
         GameObject go = Named(arg);
-        if (go == null) return false;
-        Host.Click(go);
+        if (go == null) return "no such object: " + arg;
+        if (!Shown(go.transform)) return "hidden by a zero scale: " + arg;
+        touch(go);
         Host.Frame();
-        return true;
+        return "ok";
     }
 
-    static KeyCode Key(string name)
+    /// <summary>The key of that name (a digit is the number key), or null.</summary>
+    static KeyCode? Key(string name)
     {
-        if (name.Length == 1 && char.IsDigit(name[0])) return (KeyCode)Enum.Parse(typeof(KeyCode), "Alpha" + name);
-        return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+        KeyCode key;
+        if (name.Length == 1 && char.IsDigit(name[0])) name = "Alpha" + name;
+        return Enum.TryParse(name, true, out key) ? key : (KeyCode?)null;
     }
 
     /// <summary>The car of the running race: InGame's car.</summary>
@@ -157,13 +161,28 @@ public static class Player
             sb.Append("\n[" + c.GetType().Name + "]");
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                 if (Simple(f.FieldType)) sb.Append(" " + f.Name + "=" + f.GetValue(c));
+                else if (typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)) sb.Append(" " + f.Name + "=" + Describe(f.GetValue(c)));
+            // Left out: a component's own gameObject and transform, and Renderer.material, whose reading
+            // gives the renderer its own copy (sharedMaterial shows it).
             foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-                if (Simple(p.PropertyType) && p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType.Assembly != typeof(object).Assembly)
+                if ((Simple(p.PropertyType) || typeof(UnityEngine.Object).IsAssignableFrom(p.PropertyType) && p.DeclaringType != typeof(Component)) && p.CanRead && p.GetIndexParameters().Length == 0
+                    && p.DeclaringType.Assembly != typeof(object).Assembly && !(c is Renderer && p.Name == "material"))
                 {
-                    try { sb.Append(" " + p.Name + "=" + p.GetValue(c)); } catch { }
+                    try { sb.Append(" " + p.Name + "=" + (Simple(p.PropertyType) ? p.GetValue(c) : Describe(p.GetValue(c)))); } catch { }
                 }
+            if (c is Graphic g) sb.Append(" vertices=" + g.vertices.Count);
         }
         return sb.ToString();
+    }
+
+    /// <summary>An object's name; a material with its colour and main texture, a mesh with its vertices.</summary>
+    static string Describe(object value)
+    {
+        UnityEngine.Object o = value as UnityEngine.Object;
+        if (o == null) return "null";
+        if (o is Material m) return m.name + "(color=" + m.color + " mainTexture=" + Describe(m.mainTexture) + ")";
+        if (o is Mesh mesh) return mesh.name + "(vertices=" + string.Join(" ", mesh.vertices) + ")";
+        return o.name;
     }
 
     static bool Simple(Type t)

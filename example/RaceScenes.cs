@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using GameDataEditor;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,6 +19,15 @@ public static class RaceScenes
         List<string> keys;
         GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("CarData", out keys);
         foreach (string key in keys) Host.RegisterAsset("Car/" + key, () => Car(key));
+        // The paint and tyre textures of the parts: missing art, a blank texture named after its path.
+        GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("CarParts", out keys);
+        foreach (string key in keys)
+        {
+            GDECarPartsData part;
+            GDEDataManager.DataDictionary.TryGetCustom(key, out part);
+            foreach (string path in new[] { part.texturePath, part.tyrePath })
+                if (!string.IsNullOrEmpty(path)) Host.RegisterAsset(path, () => new Texture2D(64, 64) { name = path });
+        }
         GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelData", out keys);
         for (int i = 1; i <= keys.Count; i++) { int n = i; Host.RegisterAsset("Level/Level" + n, () => Level(n)); }
         Host.RegisterAsset("Effects/WheelSmoke", () => Effect("WheelSmoke"));

@@ -42,7 +42,12 @@ public class MenuJobTests : Game
     [Fact]
     public void Job03_LevelSelectShowsCardsTurnsPagesAndJoins()
     {
-        ToLevelSelect();
+        PlayerPrefs.SetInt("IsFrist", 0);
+        Go("En");
+        Go("Play", 1.5f);                           // "Loading..." before the cards: no arrow yet
+        Assert.NotNull(Host.Find("Loading"));
+        Assert.Equal("no such object: Left", Do("click Left"));
+        Host.Run(3.5f);
         Assert.Equal("LevelSelect", Application.loadedLevelName);
         Assert.NotNull(Host.Find("level4"));
         Assert.Null(Host.Find("level5"));
@@ -100,6 +105,7 @@ public class MenuJobTests : Game
         g = Get<Garage>("Garage");
         Assert.Equal("tyre2", g.carDatas[0].nowTyre.Key);
         Assert.Equal("tyre2", g.updatePanel.tyre.nowEquipedItem.data.Key);
+        Assert.Equal("Tyre/tyre2", Host.Find("car1(Clone)").GetComponent<CarInput>().wheelMaterial.mainTexture.name);
         NoErrors();
     }
 

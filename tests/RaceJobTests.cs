@@ -236,6 +236,9 @@ public class RaceJobTests : Game
         GameObject fx = Host.Find("Explosion(Clone)");
         Assert.Equal(9.5f, cam.InverseTransformPoint(fx.transform.position).z, 2);
         Assert.NotEqual(0, fx.transform.Find("Debris").localEulerAngles.y);
+        Transform board = fx.transform.Find("Billboard");
+        Vector3 corner = board.rotation * board.GetComponent<ParticleSystemRenderer>().mesh.vertices[2];
+        Assert.True(Near(cam.rotation * new Vector3(1, 1, 0), corner));   // the billboard faces the camera
         Light light = fx.GetComponentInChildren<Light>();
         int flips = 0;
         for (int i = 0; i < 12; i++) { bool on = light.enabled; Host.Frame(); if (on != light.enabled) flips++; }

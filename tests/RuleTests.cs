@@ -87,8 +87,7 @@ public class RuleTests : Game
         Assert.Equal(new Vector2(40 / 100f * 190, 20), g.stable.bar.sizeDelta);
         Assert.Equal(new Vector2(45 / 100f * 190, 20), g.stable.bar2.sizeDelta);
         Assert.Equal(new Color(234 / 255f, 9 / 255f, 9 / 255f), g.stable.effect2.vertex2);
-        var verts = new List<UIVertex> { new UIVertex { position = new Vector3(0, -10, 0) }, new UIVertex { position = new Vector3(0, 10, 0) } };
-        g.speed.effect.ModifyVertices(verts);
+        List<UIVertex> verts = g.speed.effect.GetComponent<Graphic>().vertices;    // as the canvas built them: bottom, top
         Assert.Equal((Color32)new Color(18 / 255f, 215 / 255f, 239 / 255f), verts[0].color);
         Assert.Equal((Color32)new Color(9 / 255f, 96 / 255f, 234 / 255f), verts[1].color);
         Go("Right", 1);

@@ -263,6 +263,7 @@ namespace UnityEngine
             RunInvokes();
             RunRoutines();
             foreach (MonoBehaviour b in list) Tick(b, "LateUpdate");
+            Render();
             RunDestroys();
             if (pendingScene != null)
             {
@@ -271,6 +272,25 @@ namespace UnityEngine
                 LoadNow(s);
             }
         }
+        // The canvas rebuilds the graphics made dirty; then each enabled camera draws, and the scripts
+        // beside every enabled renderer get OnWillRenderObject with Camera.current set to that camera.
+        static void Render()
+        {
+            List<GameObject> objects = SceneObjects(true).ToList();
+            foreach (GameObject g in objects)
+                foreach (Component c in g.comps.ToArray())
+                    if (c is UI.Graphic graphic && graphic.isActiveAndEnabled) graphic.Rebuild();
+            foreach (Camera cam in objects.Select(g => g.GetComponent<Camera>()).Where(c => c != null && c.isActiveAndEnabled).ToList())
+            {
+                Camera.current = cam;
+                foreach (GameObject g in objects)
+                    if (g.activeInHierarchy && g.comps.Any(c => c is Renderer r && r.enabled && !r.destroyed))
+                        foreach (Component c in g.comps.ToArray())
+                            if (c is MonoBehaviour mb && Live(mb)) Call(mb, "OnWillRenderObject");
+            }
+            Camera.current = null;
+        }
+
         // Input and contacts come during a frame, after the Start of every script already there.
         internal static void StartPending()
         {

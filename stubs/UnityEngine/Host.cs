@@ -52,17 +52,26 @@ namespace UnityEngine
             Click(go);
             return true;
         }
-        // Press and release: pointer down, up and click go to the first object up the hierarchy that
-        // handles them (a Selectable tints, a Button invokes onClick, a Toggle flips), then OnMouseDown.
+        // Press and release: pointer down (and OnMouseDown), then up and click, go to the first object up
+        // the hierarchy that handles them (a Selectable tints, a Button invokes onClick, a Toggle flips).
         public static void Click(GameObject go)
         {
+            Press(go);
+            Release(go);
+        }
+        public static void Press(GameObject go)
+        {
             Engine.StartPending();
-            var data = new PointerEventData { position = Input.mousePosition, pointerPress = go, clickCount = 1 };
-            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(data));
-            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(data));
-            Execute<IPointerClickHandler>(go, h => h.OnPointerClick(data));
+            Execute<IPointerDownHandler>(go, h => h.OnPointerDown(Pointer(go)));
             go.SendMessage("OnMouseDown");
         }
+        public static void Release(GameObject go)
+        {
+            Engine.StartPending();
+            Execute<IPointerUpHandler>(go, h => h.OnPointerUp(Pointer(go)));
+            Execute<IPointerClickHandler>(go, h => h.OnPointerClick(Pointer(go)));
+        }
+        static PointerEventData Pointer(GameObject go) => new PointerEventData { position = Input.mousePosition, pointerPress = go, clickCount = 1 };
         static void Execute<T>(GameObject go, Action<T> call) where T : class
         {
             for (Transform t = go.transform; t != null; t = t.parentT)

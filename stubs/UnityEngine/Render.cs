@@ -22,7 +22,8 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera current => null;
+        // The camera drawing, while a renderer's scripts get OnWillRenderObject; null otherwise.
+        public static Camera current { get; internal set; }
 
         public Ray ScreenPointToRay(Vector3 position)
         {

@@ -56,25 +56,25 @@ namespace UnityEngine.UI
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) => canvasColor = targetColor;
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) => canvasColor.a = alpha;
 
-        // The quad of the rect in this graphic's colour, after every enabled vertex effect on the object.
-        public List<UIVertex> vertices
+        // The quad of the rect in this graphic's colour, after every enabled vertex effect on the object,
+        // as the canvas last rebuilt it.
+        public List<UIVertex> vertices => verts;
+
+        // The canvas step of a frame: a graphic made dirty builds its vertices again.
+        internal void Rebuild()
         {
-            get
+            if (!dirty) return;
+            dirty = false;
+            verts = new List<UIVertex>();
+            Rect r = rectTransform != null ? rectTransform.rect : new Rect(-50, -50, 100, 100);
+            foreach (Vector2 p in new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax), new Vector2(r.xMax, r.yMin) })
             {
-                if (!dirty) return verts;
-                dirty = false;
-                verts = new List<UIVertex>();
-                Rect r = rectTransform != null ? rectTransform.rect : new Rect(-50, -50, 100, 100);
-                foreach (Vector2 p in new[] { new Vector2(r.xMin, r.yMin), new Vector2(r.xMin, r.yMax), new Vector2(r.xMax, r.yMax), new Vector2(r.xMax, r.yMin) })
-                {
-                    UIVertex v = UIVertex.simpleVert;
-                    v.position = p;
-                    v.color = m_Color;
-                    verts.Add(v);
-                }
-                foreach (BaseVertexEffect e in GetComponents<BaseVertexEffect>()) if (e.enabled) e.ModifyVertices(verts);
-                return verts;
+                UIVertex v = UIVertex.simpleVert;
+                v.position = p;
+                v.color = m_Color;
+                verts.Add(v);
             }
+            foreach (BaseVertexEffect e in GetComponents<BaseVertexEffect>()) if (e.enabled) e.ModifyVertices(verts);
         }
     }
 
