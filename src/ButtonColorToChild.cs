@@ -39,6 +39,7 @@ public class ButtonColorToChild : Button
         if (state == SelectionState.Highlighted)
         {
             Debug.Log("state was highlight");
+            StopAllCoroutines();
             StartCoroutine(TweenColorFromCurrent(colors.highlightedColor, colors.fadeDuration));
         }
         if (state == SelectionState.Normal)

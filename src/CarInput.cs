@@ -325,14 +325,14 @@ public class CarInput : MonoBehaviour {
 	void StartBoost(){
 		if(nowNos<=0) return;
 		LANVOZASound.Single().Play2DSound("Nos",1,1,0,0);
-		nosEffect.Play();
+		if(nosEffect!=null) nosEffect.Play();
 		car.boost = true;
 		car.throttle = -1;
 	}
 	void StopBoost(){
 		AudioController.Stop("Nos",0.5f);
 		car.boost = false;
-		nosEffect.Stop();
+		if(nosEffect!=null) nosEffect.Stop();
 		car.throttle = 0;
 	}
 

@@ -241,7 +241,8 @@ public class InGame : MonoBehaviour {
     void ShowGameOver()
     {
         // The car is made kinematic and parked far below the level, so it can no longer hit
-        // triggers or score while the results screen is up.
+        // triggers or score while the results screen is up, and a pending reset is called off.
+        CancelInvoke("BackSavePoint");
         car.GetComponent<Rigidbody>().isKinematic = true;
         car.transform.position = Vector3.one * -100;
         followCamera.isFollow = false;
@@ -564,9 +565,9 @@ public class InGame : MonoBehaviour {
         ui.SetTimeText(time);
         ui.SetNosValue(car.GetNowNosValue());
 		float vv = car.GetComponent<Rigidbody>().velocity.magnitude;
-		// The shown speed is capped at the controller's limits, so physics spikes do not show on
-		// the display.
-		if(vv > car.GetVehicleController().MaxHorizontalVelocity)
+		// The shown speed is capped at the controller's limit, the boost limit while boosting, so
+		// physics spikes do not show on the display.
+		if(!car.GetVehicleController().boost && vv > car.GetVehicleController().MaxHorizontalVelocity)
 		{
 			vv = car.GetVehicleController().MaxHorizontalVelocity;
 		}
@@ -593,9 +594,10 @@ public class InGame : MonoBehaviour {
 		RoadItemDeal();
 		
         // Escape reloads the current scene at once, without the ChangeScene fade that ResetGame
-        // uses.
+        // uses, and unfreezes a paused game as ResetGame does.
         if (Input.GetKeyDown(KeyCode.Escape))
         {
+            Time.timeScale = 1;
             Application.LoadLevel(Application.loadedLevelName);
         }
     }

@@ -13,12 +13,14 @@ public class LanguageCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Returns the key itself when the chosen language's text is empty or nowLanguage is neither
-	/// "En" nor "Cn".
+	/// Returns the key itself when there is no text record for it, the chosen language's text is
+	/// empty or nowLanguage is neither "En" nor "Cn".
 	/// </summary>
 	public string GetText(string key){
 		GDETextInfoData textData;
-		GameDataEditor.DictionaryExtensions.TryGetCustom (Main.Sington ().GetGameDate (), key, out textData);
+		if (!GameDataEditor.DictionaryExtensions.TryGetCustom (Main.Sington ().GetGameDate (), key, out textData)) {
+			return key;
+		}
 		string str = string.Empty;
 		if (nowLanguage == "En") {
 			str = textData.en;

@@ -40,9 +40,8 @@ public partial class LevelPageFix : MonoBehaviour,IPointerDownHandler,IPointerUp
         List<string> keys;
         GDEDataManager.GetAllDataKeysBySchema("LevelData", out keys);
 
-        // keys.Count / 4 is integer division before CeilToInt, so 10 levels give 2 pages, not 3;
-        // leftover levels are never shown.
-        int pageCount = Mathf.CeilToInt(keys.Count / 4);
+        // Four cards a page; a last page may hold fewer.
+        int pageCount = Mathf.CeilToInt(keys.Count / 4f);
         maxPage = pageCount - 1;
 
         for (int i = 0; i < keys.Count; i++)
@@ -80,17 +79,12 @@ public partial class LevelPageFix : MonoBehaviour,IPointerDownHandler,IPointerUp
         for (int i = 0; i < levelList.Count; i++)
             levelList[i].gameObject.SetActive(false);
 
-        // Assumes each page holds four cards; a page with fewer throws out of range.
-        levelList[nowpage * 4].gameObject.SetActive(true);
-        levelList[nowpage * 4 + 1].gameObject.SetActive(true);
-        levelList[nowpage * 4 + 2].gameObject.SetActive(true);
-        levelList[nowpage * 4 + 3].gameObject.SetActive(true);
-
-        // The four visible cards sit 300 units apart, centred on zero.
-        levelList[nowpage * 4].anchoredPosition = new Vector3(-450, 0);
-        levelList[nowpage * 4 + 1].anchoredPosition = new Vector3(-150, 0);
-        levelList[nowpage * 4 + 2].anchoredPosition = new Vector3(150, 0);
-        levelList[nowpage * 4 + 3].anchoredPosition = new Vector3(450, 0);
+        // The four visible cards sit 300 units apart, centred on zero; a last page may hold fewer.
+        for (int i = nowpage * 4; i < nowpage * 4 + 4 && i < levelList.Count; i++)
+        {
+            levelList[i].gameObject.SetActive(true);
+            levelList[i].anchoredPosition = new Vector3(-450 + i % 4 * 300, 0);
+        }
 
         DealUI();
     }

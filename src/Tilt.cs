@@ -39,6 +39,7 @@ public class Tilt : MonoBehaviour
     public void StopTilt()
     {
         Tilting = false;
+        transform.DOKill();
         InGame.single.GetCarInput().transform.parent = null;
         transform.parent = InGame.single.GetCarInput().transform;
         InGame.single.GetCarInput().SetNoKinematic();
@@ -51,7 +52,7 @@ public class Tilt : MonoBehaviour
 
     void FreashShake()
     {
-        // Calls itself on completion, so the shake keeps going until the tween is killed.
+        // Calls itself on completion, so the shake keeps going until StopTilt kills the tween.
         transform.DORotate(new Vector3(0, 0, -shakeValue), 0.5f, RotateMode.LocalAxisAdd).SetLoops(4, LoopType.Yoyo).SetEase(Ease.InOutSine).OnComplete(FreashShake);
     }
 

@@ -224,7 +224,10 @@ public class VehicleController : MonoBehaviour
                 //如果车在漂移中速度比最小漂移速度还小，修正最低漂移速度
                 if (drifting && currentVelocity.magnitude < driftingLowSpeed)
                 {
-                    GetComponent<Rigidbody>().velocity = currentVelocity.normalized * driftingLowSpeed;
+                    // Keeps the vertical speed, as the clamp above does.
+                    Vector3 driftVelocity = currentVelocity.normalized * driftingLowSpeed;
+                    driftVelocity.y = GetComponent<Rigidbody>().velocity.y;
+                    GetComponent<Rigidbody>().velocity = driftVelocity;
                 }
 
                 // Example: at half the cap, 1 − 0.25 = 0.75, so a throttle of 1 gives 7.5.
@@ -932,7 +935,7 @@ public class VehicleController : MonoBehaviour
             verticalLean = Mathf.Clamp(Mathf.Lerp(verticalLean, GetComponent<Rigidbody>().angularVelocity.x * 4, Time.deltaTime * 10), -30, 30);
             horizontalLean = Mathf.Clamp(Mathf.Lerp(horizontalLean, GetComponent<Rigidbody>().angularVelocity.y * 6, Time.deltaTime * 5), -10, 10);
 
-            Quaternion rot = Quaternion.Euler(verticalLean, chassis.transform.localRotation.y, horizontalLean);
+            Quaternion rot = Quaternion.Euler(verticalLean, chassis.transform.localEulerAngles.y, horizontalLean);
             chassis.transform.localRotation = rot;
         }
 

@@ -206,6 +206,10 @@ public class RaceJobTests : Game
         Assert.NotSame(g, InGame.single);
         Assert.NotNull(Host.Find("Ctrl1"));
         Go("PauseGame", 1);
+        Do("press Escape", "wait 1");                // reloads at once, no longer frozen
+        Assert.Equal(1f, Time.timeScale);
+        Assert.InRange(InGame.single.time, 0.9f, 1.1f);
+        Go("PauseGame", 1);
         Go("BackGarage");
         Assert.Equal("Grage", Application.loadedLevelName);
         NoErrors();
@@ -246,7 +250,7 @@ public class RaceJobTests : Game
         Host.Run(1);
         Assert.Null(Host.Find("Explosion(Clone)"));
         Do("press H", "wait 0.05");
-        Assert.NotEqual(0, Body(g).angularVelocity.y);
+        Assert.Equal(20 * Mathf.Deg2Rad, Mathf.Abs(Body(g).angularVelocity.y), 3);   // 20 degrees a second
         Do("release H");
         Assert.Equal(Vector3.zero, Body(g).angularVelocity);
         NoErrors();
@@ -285,9 +289,9 @@ public class RaceJobTests : Game
         Assert.Null(g.car.transform.parent);
         Assert.Same(g.car.transform, tilt.transform.parent);
         Assert.False(Body(g).isKinematic);
-        Vector3 pivot = tilt.transform.localPosition;
+        (Vector3 pivot, Quaternion tipped) = (tilt.transform.localPosition, tilt.transform.localRotation);
         Host.Run(0.2f);
-        Assert.Equal(pivot, tilt.transform.localPosition);
+        Assert.Equal((pivot, tipped), (tilt.transform.localPosition, tilt.transform.localRotation));   // no more shaking
         NoErrors();
     }
 }

@@ -149,10 +149,25 @@ public class RuleTests : Game
     }
 
     [Fact]
-    public void GetText_GivesTheLanguagesText_OrTheKeyInAnUnknownLanguage()
+    public void LevelPages_ShowALastPageOfFewerThanFourCards()
+    {
+        foreach (string key in new[] { "level7", "level8" }) Main.GetGameDate().Remove(key);
+        ToLevelSelect();
+        Assert.Equal("Page:1/2", TextOf("PageText"));
+        Go("Right", 1.5f);
+        Assert.Equal(new Vector2(-150, 0), Host.Find("level6").GetComponent<RectTransform>().anchoredPosition);
+        Assert.Null(Host.Find("level4"));
+        Go("Left", 1.5f);
+        Assert.NotNull(Host.Find("level4"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void GetText_GivesTheLanguagesText_OrTheKeyInAnUnknownLanguageOrWithoutARecord()
     {
         LanguageCtrl texts = LanguageCtrl.Sington();
         Assert.Equal("Play", texts.GetText("t_Play"));
+        Assert.Equal("t_NoSuchText", texts.GetText("t_NoSuchText"));
         LanguageCtrl.nowLanguage = "Cn";
         Assert.Equal("开始", texts.GetText("t_Play"));
         LanguageCtrl.nowLanguage = "Fr";
@@ -372,6 +387,18 @@ public class RuleTests : Game
         Assert.Equal(30, Race.score);
         Assert.Equal(1, Race.destoryPoint);
         Assert.Equal(2, car.nowNos);
+        NoErrors();
+    }
+
+    [Fact]
+    public void Nitro_BoostsACarModelWithoutANosEffect()
+    {
+        Object.DestroyImmediate(Resources.Load<GameObject>("Car/car1").transform.Find("NosEffect").gameObject);
+        ToRace();
+        Do("press B", "wait 0.5");
+        Assert.True(Race.car.GetVehicleController().boost);
+        Do("release B");
+        Assert.False(Race.car.GetVehicleController().boost);
         NoErrors();
     }
 }

@@ -71,6 +71,15 @@ namespace UnityEngine
             return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
         }
 
+        /// <summary>The rotation as an angle in degrees (0..360) about a unit axis.</summary>
+        public void ToAngleAxis(out float angle, out Vector3 axis)
+        {
+            Quaternion q = normalized;
+            angle = 2f * Mathf.Acos(Mathf.Clamp(q.w, -1f, 1f)) * Mathf.Rad2Deg;
+            float s = Mathf.Sqrt(Mathf.Max(0f, 1f - q.w * q.w));
+            axis = s < 1e-6f ? Vector3.right : new Vector3(q.x / s, q.y / s, q.z / s);
+        }
+
         public Quaternion normalized
         {
             get
