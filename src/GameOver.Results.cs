@@ -42,7 +42,7 @@ public partial class GameOver
             if (finalScore > main.level.score)
                 main.level.score = finalScore;
             main.LoadMedal();
-            var keys = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<string> keys;
             GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelData", out keys);
             foreach (string key in keys)
             {

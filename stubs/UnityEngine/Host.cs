@@ -45,13 +45,6 @@ namespace UnityEngine
             return Engine.roots.Where(t => !t.destroyed && !t.go.destroyed).Select(t => t.go).ToList();
         }
 
-        public static bool Click(string name, int n = 0)
-        {
-            GameObject go = Find(name, n);
-            if (go == null) return false;
-            Click(go);
-            return true;
-        }
         // Press and release: pointer down (and OnMouseDown), then up and click, go to the first object up
         // the hierarchy that handles them (a Selectable tints, a Button invokes onClick, a Toggle flips).
         public static void Click(GameObject go)
