@@ -329,6 +329,4 @@ public class StuntCtrl : MonoBehaviour
             pitch = 1f;
         }
     }
-
-    static System.Collections.Generic.Dictionary<string,int> stuntTable;
 }
