@@ -88,10 +88,10 @@ namespace UnityEngine.UI
         protected void ApplyShadow(System.Collections.Generic.List<UIVertex> verts, Color32 color, int start, int end, float x, float y)
         {
             // Reserves room for the doubled list once instead of growing it during the loop.
-            int num = verts.Count * 2;
-            if (verts.Capacity < num)
+            int neededCapacity = verts.Count * 2;
+            if (verts.Capacity < neededCapacity)
             {
-                verts.Capacity = num;
+                verts.Capacity = neededCapacity;
             }
             for (int i = start; i < end; i++)
             {
@@ -106,7 +106,7 @@ namespace UnityEngine.UI
                 {
                     // Scales the shadow alpha by the vertex alpha, for example 128 times 255
                     // divided by 255 keeps 128.
-                    value.a = (byte)((int)value.a * (int)verts[i].color.a / 255);
+                    value.a = (byte)(value.a * verts[i].color.a / 255);
                 }
                 item.color = value;
                 verts[i] = item;
@@ -120,15 +120,15 @@ namespace UnityEngine.UI
                 return;
             }
             Text component = base.GetComponent<Text>();
-            float num = 1f;
+            float scale = 1f;
             if (component && component.resizeTextForBestFit)
             {
                 // With best-fit text the offset shrinks with the used font size, for example size
                 // 29 against max 31 gives 29 / 30.
-                num = (float)component.cachedTextGenerator.fontSizeUsedForBestFit / (float)(component.resizeTextMaxSize - 1);
+                scale = component.cachedTextGenerator.fontSizeUsedForBestFit / (float)(component.resizeTextMaxSize - 1);
             }
-            float x = this.effectDistance.x * num;
-            float y = this.effectDistance.y * num;
+            float x = this.effectDistance.x * scale;
+            float y = this.effectDistance.y * scale;
             // Each pass shadows only the vertices added by the previous pass, so the list doubles
             // eight times.
             int start = 0;
