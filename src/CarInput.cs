@@ -12,7 +12,7 @@ public class CarInput : MonoBehaviour {
 	void Awake(){
 		car = GetComponent<VehicleController>();
 		stuntCtrl = GetComponent<StuntCtrl>();
-		GetTransFromObjs();
+		GetTransformObjs();
 		LoadData();
 		LoadSkin();
 		// Separate unparented object, so CarDeal can copy the car's pose and zero its roll without
@@ -67,7 +67,7 @@ public class CarInput : MonoBehaviour {
 	void WheelsDeal(){
 	}
 
-	void GetTransFromObjs(){
+	void GetTransformObjs(){
 		Transform[] tmptrans =  transform.GetComponentsInChildren<Transform>();
 		for(int i=0;i<tmptrans.Length;i++){
 			// If several children are named NosEffect, the last one found is used.
@@ -285,11 +285,11 @@ public class CarInput : MonoBehaviour {
 			if(isTiltLeft){
 				// The pivot moves, not the car. Y eases toward tiltYPosition, and tilting stops
 				// once the distance is covered.
-				TansfromEx.LerpPosition(tiltL,TansfromEx.GetPositionByChangeY(tiltL,tiltYPosition),3*Time.deltaTime);
+				TransformEx.LerpPosition(tiltL,TransformEx.GetPositionByChangeY(tiltL,tiltYPosition),3*Time.deltaTime);
 				tiltL.Translate(0,0,tiltSpeed*Time.deltaTime);
 				nowTiltDistance+=tiltSpeed*Time.deltaTime;
 			}else{
-				TansfromEx.LerpPosition(tiltR,TansfromEx.GetPositionByChangeY(tiltR,tiltYPosition),3*Time.deltaTime);
+				TransformEx.LerpPosition(tiltR,TransformEx.GetPositionByChangeY(tiltR,tiltYPosition),3*Time.deltaTime);
 				tiltR.Translate(0,0,tiltSpeed*Time.deltaTime);
 				nowTiltDistance+=tiltSpeed*Time.deltaTime;
 			}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // Transform shortcuts, called as extensions or as plain static methods.
-public static class TansfromEx
+public static class TransformEx
 {
     // Moves the position a step toward target (rate 0..1 of the way).
     public static void LerpPosition(this Transform transform, Vector3 target, float rate)
