@@ -16,14 +16,14 @@ public class ChangeScene : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-		// Real time keeps the fade running when Time.timeScale is zero. yy is the number of
+		// Real time keeps the fade running when Time.timeScale is zero. elapsed is the number of
 		// seconds since the last Update.
-		float yy = Time.realtimeSinceStartup - (float)lastTime;
+		float elapsed = Time.realtimeSinceStartup - (float)lastTime;
 		
 		if(isOut){
 			// Alpha rises by addtime per second, so an addtime of 2 fades in over about 0.5
 			// seconds.
-			nowalpha+=yy*addtime;
+			nowalpha+=elapsed*addtime;
 			if(nowalpha>=1){
 				nowalpha=1;
 				// The object survives the load because of DontDestroyOnLoad, and then fades back
@@ -33,7 +33,7 @@ public class ChangeScene : MonoBehaviour
 				Application.LoadLevel(loadName);
 			}
 		}else{
-			nowalpha-=yy*addtime;
+			nowalpha-=elapsed*addtime;
 			if(nowalpha<=0){
 				Destroy(gameObject);
 			}

@@ -564,18 +564,18 @@ public class InGame : MonoBehaviour {
     {
         ui.SetTimeText(time);
         ui.SetNosValue(car.GetNowNosValue());
-		float vv = car.GetComponent<Rigidbody>().velocity.magnitude;
+		float shownSpeed = car.GetComponent<Rigidbody>().velocity.magnitude;
 		// The shown speed is capped at the controller's limit, the boost limit while boosting, so
 		// physics spikes do not show on the display.
-		if(!car.GetVehicleController().boost && vv > car.GetVehicleController().MaxHorizontalVelocity)
+		if(!car.GetVehicleController().boost && shownSpeed > car.GetVehicleController().MaxHorizontalVelocity)
 		{
-			vv = car.GetVehicleController().MaxHorizontalVelocity;
+			shownSpeed = car.GetVehicleController().MaxHorizontalVelocity;
 		}
-		if(car.GetVehicleController().boost && vv >  car.GetVehicleController().boostMaxHorizontalVelocity)
+		if(car.GetVehicleController().boost && shownSpeed >  car.GetVehicleController().boostMaxHorizontalVelocity)
 		{
-			vv = car.GetVehicleController().boostMaxHorizontalVelocity;
+			shownSpeed = car.GetVehicleController().boostMaxHorizontalVelocity;
 		}
-		ui.SetSpeedText(vv);
+		ui.SetSpeedText(shownSpeed);
     }
 
     void Update()
