@@ -22,9 +22,9 @@ public class ItemGroups : MonoBehaviour
         GameDataEditor.DictionaryExtensions.TryGetCustom(Main.Sington().GetGameDate(), itemName, out data);
         if (data != null)
         {
-            score = (int)data.score;
+            score = data.score;
             nos = data.nosadd;
-            point = (int)data.point;
+            point = data.point;
             reduceSpeed = data.speedChange;
             info = LanguageCtrl.nowLanguage == "Cn" ? data.name : data.EnglishName;
         }

@@ -30,9 +30,8 @@ public class ToBreakItem : MonoBehaviour {
         if (roaddata != null)
         {
             nosValue = roaddata.nosadd;
-            // The casts drop any fraction of the table values.
-            score = (int)roaddata.score;
-            point = (int)roaddata.point;
+            score = roaddata.score;
+            point = roaddata.point;
             reduceSpeed = roaddata.speedChange;
             // Any language other than "Cn" gets the English name.
             if (LanguageCtrl.nowLanguage == "Cn")
