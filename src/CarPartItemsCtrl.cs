@@ -61,7 +61,7 @@ public class CarPartItemsCtrl : MonoBehaviour {
         GDEDataManager.GetAllDataKeysBySchema("CarParts", out keys);
         // Grows by 0.5 per tile, so tiles 0 to 3 get rows 0, 0, 1, 1. A whole value puts the tile
         // in the left column and a half value puts it in the right.
-        float interval = 0; ;//记录y差距
+        float interval = 0;//记录y差距
         for (int i = 0; i < keys.Count; i++)
         {
             string partKey = keys[i];
@@ -135,8 +135,7 @@ public class CarPartItemsCtrl : MonoBehaviour {
         nowEquipedItem = item;
         for (int i = 0; i < itemList.Count; i++)
         {
-            CarPartItem citem = itemList[i];
-            citem.SetIsEquiped(false);
+            itemList[i].SetIsEquiped(false);
         }
         item.SetIsEquiped(true);
       
@@ -146,8 +145,7 @@ public class CarPartItemsCtrl : MonoBehaviour {
         nowChooseItem = item;
         for (int i = 0; i < itemList.Count; i++)
         {
-            CarPartItem citem = itemList[i];
-            citem.SetChoose(false);
+            itemList[i].SetChoose(false);
         }
         // Allows a null choice, which leaves every outline off.
         if (nowChooseItem!=null)

@@ -13,15 +13,14 @@ public class FlashEffect : MonoBehaviour
 
     void Awake()
     {
-        renders = transform.GetComponentsInChildren<Renderer>(); ;
+        renders = transform.GetComponentsInChildren<Renderer>();
     }
 
     void SetRender(bool isShow)
     {
         for (int i = 0; i < renders.Length; i++)
         {
-            Renderer r = renders[i];
-            r.enabled = isShow;
+            renders[i].enabled = isShow;
         }
     }
 

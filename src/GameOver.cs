@@ -58,8 +58,8 @@ public partial class GameOver : MonoBehaviour
     public string GetTimeText(float value)
     {
         int m = (int)(value / 60);
-        int s = (int)((value) - (m * 60));
-        int ms = (int)(((value) - (m * 60) - s) * 60);
+        int s = (int)(value - m * 60);
+        int ms = (int)((value - m * 60 - s) * 60);
 
         return m.ToString("00") + ":" + s.ToString("00") + ":" + ms.ToString("00");
     }

@@ -158,7 +158,7 @@ public class Garage : MonoBehaviour {
             GameObject.Destroy(nowCar);
         }
         // The prefab under Resources/Car/ must be named after the CarData key.
-        nowCar = (GameObject)GameObject.Instantiate(Resources.Load("Car/" + carDatas[nowPage].Key), carMakerPoint.position, carMakerPoint.rotation);;
+        nowCar = (GameObject)GameObject.Instantiate(Resources.Load("Car/" + carDatas[nowPage].Key), carMakerPoint.position, carMakerPoint.rotation);
 
 		// A display copy only: driving and stunt scripts are off, and only vertical movement stays
 		// free.
