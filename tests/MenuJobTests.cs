@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1-7, 15 and 16: the menus, the garage and the shop, driven as the Player drives them.</summary>
+/// <summary>The menus, the garage and the shop, driven as the Player drives them.</summary>
 public class MenuJobTests : Game
 {
     [Fact]
-    public void Job01_LanguageChoiceFadesToCoverInThatLanguage()
+    public void LanguageChoiceFadesToCoverInThatLanguage()
     {
         Assert.Equal("LanguageChoose", Application.loadedLevelName);
         Go("Cn");
@@ -19,7 +19,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job02_CoverSwitchesSettingsAndFirstPlayGoesToTutorial()
+    public void CoverSwitchesSettingsAndFirstPlayGoesToTutorial()
     {
         Go("En");
         Assert.True(AudioController.IsPlaying("Bg"));
@@ -40,7 +40,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job03_LevelSelectShowsCardsTurnsPagesAndJoins()
+    public void LevelSelectShowsCardsTurnsPagesAndJoins()
     {
         PlayerPrefs.SetInt("IsFrist", 0);
         Go("En");
@@ -68,7 +68,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job04_GarageBrowsesCarsWithStatsAndPrices()
+    public void GarageBrowsesCarsWithStatsAndPrices()
     {
         Garage g = ToGarage();
         Assert.Equal("1/4", TextOf("PageText"));
@@ -85,7 +85,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job05_GaragePartsPreviewEquipAndStayOnTheCar()
+    public void GaragePartsPreviewEquipAndStayOnTheCar()
     {
         Data<GDECarPartsData>("tyre2").isunlock = true;
         Garage g = ToGarage();
@@ -110,7 +110,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job06_BuyingAPartAndACarTakesCoinsAndStays()
+    public void BuyingAPartAndACarTakesCoinsAndStays()
     {
         Garage g = ToGarage();
         Main.ChangeCoin(100);
@@ -137,7 +137,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job07_ModeShowsTheLevelsModeAndLoadingStartsTheRace()
+    public void ModeShowsTheLevelsModeAndLoadingStartsTheRace()
     {
         ToGarage();
         Go("StartGame");
@@ -154,7 +154,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job15_ShopShowsPacksAnswersUnpaidAndGoesBack()
+    public void ShopShowsPacksAnswersUnpaidAndGoesBack()
     {
         ToLevelSelect();
         Go("Shop");
@@ -169,7 +169,7 @@ public class MenuJobTests : Game
     }
 
     [Fact]
-    public void Job16_CoinsAreSavedOnEachChangeAndShownInTheCoinBar()
+    public void CoinsAreSavedOnEachChangeAndShownInTheCoinBar()
     {
         ToLevelSelect();
         Main.ChangeCoin(250);

@@ -2,7 +2,7 @@ using GameDataEditor;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 8-14, 17 and 18: the race, driven as the Player drives it.</summary>
+/// <summary>The race, driven as the Player drives it.</summary>
 public class RaceJobTests : Game
 {
     /// <summary>From the garage through Mode and Loading into level 1 in car1.</summary>
@@ -20,7 +20,7 @@ public class RaceJobTests : Game
     static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 0.05f;
 
     [Fact]
-    public void Job08_RaceSetUpReadsTheLevelMakesCarAndLevelAndFollowsTheCar()
+    public void RaceSetUpReadsTheLevelMakesCarAndLevelAndFollowsTheCar()
     {
         Main.ctrlType = 1;
         InGame g = ToRace();
@@ -43,7 +43,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job09_DrivingSteersBoostsDriftsShowsSpeedAndHitsWalls()
+    public void DrivingSteersBoostsDriftsShowsSpeedAndHitsWalls()
     {
         InGame g = ToRace();
         VehicleController v = g.car.GetVehicleController();
@@ -74,7 +74,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job10_AirStuntScoresAndGivesNitroOnAGoodLandingAndCrashesOnABadOne()
+    public void AirStuntScoresAndGivesNitroOnAGoodLandingAndCrashesOnABadOne()
     {
         InGame g = ToRace();
         float nos = g.car.nowNos;
@@ -96,7 +96,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job11_TwoWheelDrivingFromARampBalancesScoresByTimeAndEnds()
+    public void TwoWheelDrivingFromARampBalancesScoresByTimeAndEnds()
     {
         InGame g = ToRace();
         BalanceBar bar = g.ui.balanceBar;
@@ -122,7 +122,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job12_RoadItemsScoreSlowResetAndSwitchCameras()
+    public void RoadItemsScoreSlowResetAndSwitchCameras()
     {
         Go("En");
         Go("Play");
@@ -155,7 +155,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job13_FinishDoorShowsResultsKeepsTheBestAndUnlocksTheNextLevel()
+    public void FinishDoorShowsResultsKeepsTheBestAndUnlocksTheNextLevel()
     {
         InGame g = ToRace();
         Do("hit Star1", "hit Star2", "hit Star3", "hit GiantTrigger1", "hit GiantTrigger2", "hit GiantTrigger3");
@@ -180,7 +180,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job14_PauseFreezesTheRaceKeepsTheControlTypeAndRetriesOrLeaves()
+    public void PauseFreezesTheRaceKeepsTheControlTypeAndRetriesOrLeaves()
     {
         InGame g = ToRace();
         Go("PauseGame", 1);
@@ -216,7 +216,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job17_RaceEffectsFlashBobScrollSwapFollowSpawnAndFixUpright()
+    public void RaceEffectsFlashBobScrollSwapFollowSpawnAndFixUpright()
     {
         InGame g = ToRace();
         Transform star = Host.Find("Star1").transform, cam = g.followCamera.transform;
@@ -257,7 +257,7 @@ public class RaceJobTests : Game
     }
 
     [Fact]
-    public void Job18_ToolsSaveAndRestoreValuesSnapRoadPiecesAndTiltTheCar()
+    public void ToolsSaveAndRestoreValuesSnapRoadPiecesAndTiltTheCar()
     {
         InGame g = ToRace();
         SmoothFollow follow = g.followCamera;
