@@ -58,7 +58,7 @@ public class Main : MonoBehaviour {
 
     public void LoadMedal()
     {
-        var allKeys = new List<string>();
+        List<string> allKeys;
 
         GameDataEditor.GDEDataManager.GetAllDataKeysBySchema("LevelData", out allKeys);
 
@@ -67,7 +67,6 @@ public class Main : MonoBehaviour {
         medal1st = 0;
         medal2st = 0;
         medal3st = 0;
-        float allScore = 0;
         for (int i = 0; i < allKeys.Count; i++)
         {
             GameDataEditor.GDELevelDataData playerdata;
