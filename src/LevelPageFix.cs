@@ -32,8 +32,7 @@ public partial class LevelPageFix : MonoBehaviour,IPointerDownHandler,IPointerUp
     /// </summary>
     public void LoadLevel()
     {
-        // Changing by zero coins presumably refreshes the coin display without altering the
-        // balance.
+        // Changing by zero coins saves the balance as it is.
         Main.Sington().ChangeCoin(0);
 
        

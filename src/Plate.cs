@@ -8,7 +8,7 @@ public class Plate : ToBreakItem {
     public bool isBreak = false;
     [Header("破坏脆片最大的旋转速度")]
     public float maxAngleSpeed = 50;
-    [UnityEngine.Header("破坏脆片飞出去的最大速度")]
+    [Header("破坏脆片飞出去的最大速度")]
     public float maxSpeed = 30f;
     public string sound = "MetalHit";
 
